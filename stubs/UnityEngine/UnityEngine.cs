@@ -75,7 +75,7 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		public string tag = "Untagged";
 		public Transform transform;
-		internal bool activeSelf = true;
+		public bool activeSelf { get; private set; } = true;
 		internal bool destroyed;
 		internal List<Component> components = new List<Component>();
 
