@@ -192,11 +192,12 @@ public class Player : MonoBehaviour {
 			if(forward.x < 0)
 				back = true;
 			else back = false;
-			// left and right are never reset to false, so the first turn keeps blending.
 			if(forward.y > 0)
 				right = true;
-			else if(forward.y < 0)
+			else right = false;
+			if(forward.y < 0)
 				left = true;
+			else left = false;
 			
 			
 			Debug.Log(forward);
@@ -271,7 +272,7 @@ public class Player : MonoBehaviour {
 		{
 			inputValue = new Vector3(Input.GetAxis ("Vertical"), Input.GetAxis ("Horizontal"), 0);
 			// Tilt is measured against the start pose and doubled, then added to key input.
-			inputValue += accelDefaultPosition-new Vector3(-Input.acceleration.y, -Input.acceleration.x, 0)*2;
+			inputValue += (accelDefaultPosition-new Vector3(-Input.acceleration.y, -Input.acceleration.x, 0))*2;
 		}
 		else
 		{

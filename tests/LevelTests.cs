@@ -166,4 +166,21 @@ public class LevelTests {
 		Assert.False(Shows("Button pauseButton"));
 		Assert.True(Parachute().activeSelf);
 	}
+
+	[Fact]
+	public void TiltHeldAtTheStartPoseDoesNotPullBack () {
+		Start();
+		Type("tilt 0 -0.5 -0.8", Play, "run 70");
+		Assert.False(Jumper().an.IsPlaying("back"));
+		Assert.Equal(2.5f, Camera.mainCamera.GetComponent<SmoothFollow>().distance);
+	}
+
+	[Fact]
+	public void TurningRightAfterALeftTurnPlaysRight () {
+		Start();
+		Type(Play, "run 62", "axis Vertical -1", "axis Horizontal -1", "run 3");
+		Assert.True(Jumper().an.IsPlaying("left"));
+		Type("axis Horizontal 1", "run 3");
+		Assert.True(Jumper().an.IsPlaying("right"));
+	}
 }
