@@ -146,9 +146,9 @@ public class Player : MonoBehaviour {
 			}
 			
 			RaycastHit hit;
-			// The result is ignored; if nothing is below, hit.distance stays 0 and is not below-30
-			// safe from division.
-			Physics.Raycast(me.position, Vector3.down, out hit);
+			// If nothing is below, the ground counts as out of reach rather than at distance 0.
+			if(!Physics.Raycast(me.position, Vector3.down, out hit))
+				hit.distance = float.PositiveInfinity;
 			
 			
 			if(!UserInterface.instance.isEndGameMenuActive && !UserInterface.instance.isGameMenuActive)

@@ -86,6 +86,12 @@ public class LevelTests {
 		Assert.True(Jumper().points > 0 && Jumper().speed > 5);
 		Assert.Contains("Wind", Host.played);
 		Assert.True(Camera.mainCamera.transform.position.z > 0);
+		// Past the edge of the ground nothing lies below: no points, and the glide goes on.
+		int points = Jumper().points;
+		me.position += new Vector3(5000, 0, 0);
+		Type("run 10");
+		Assert.Equal(points, Jumper().points);
+		Assert.True(Jumper().speed > 5);
 	}
 
 	[Fact]
