@@ -40,8 +40,15 @@ public class SoundPlayer : MonoBehaviour {
     /// </summary>
     public static void PlaySound(string name, bool looped, Transform loop_obj)
     {
-        AudioSource.PlayClipAtPoint(SoundPlayer.sounds[name], Vector3.zero);
         if (looped)
-            loop_obj.GetComponent<AudioSource>().audio.loop = true;
+        {
+            // PlayClipAtPoint plays on a temporary source of its own, so a looped clip plays on loop_obj's.
+            AudioSource source = loop_obj.GetComponent<AudioSource>();
+            source.clip = SoundPlayer.sounds[name];
+            source.loop = true;
+            source.Play();
+        }
+        else
+            AudioSource.PlayClipAtPoint(SoundPlayer.sounds[name], Vector3.zero);
     }
 }

@@ -383,6 +383,11 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public bool loop;
+		public AudioClip clip;
+
+		public void Play () {
+			Host.played.Add(clip.name);
+		}
 
 		public static void PlayClipAtPoint (AudioClip clip, Vector3 position) {
 			Host.played.Add(clip.name);
