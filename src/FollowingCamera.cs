@@ -6,7 +6,7 @@ public class FollowingCamera : MonoBehaviour {
 	public float distance = 2.0f;
 	
 	Animation an;
-	bool ololo = false;
+	bool isPositionCorrect = false;
 	
 	void Start () {
 		me = transform;
@@ -28,16 +28,16 @@ public class FollowingCamera : MonoBehaviour {
 		}
 		else
 		{
-			// Runs once, on the first frame the jump animation has stopped, then ololo keeps it
+			// Runs once, on the first frame the jump animation has stopped, then isPositionCorrect keeps it
 			// from repeating.
-			if(!ololo)
+			if(!isPositionCorrect)
 			{
 				an.transform.parent.Rotate (new Vector3(61.93203f, 189.9985f, 180));
 				an.transform.parent.position = an.transform.parent.parent.position;
 				// With distance 2 this sits 2 units behind and 4 units above the target.
 				me.position = target.transform.position - target.transform.forward*(distance) + target.transform.up*(distance)*2;
 				
-				ololo = true;
+				isPositionCorrect = true;
 			}
 		}
 		

@@ -19,7 +19,7 @@ public class SoundPlayer : MonoBehaviour {
             var clip = (AudioClip) mp3;
             // Every asset under Resources/Sounds must be an AudioClip, and two clips with the same
             // name make Add throw.
-            SoundPlayer.sounds.Add(clip.name, (AudioClip) clip);
+            SoundPlayer.sounds.Add(clip.name, clip);
         }
     }
     void Update()
