@@ -40,7 +40,7 @@ public class MainMenu : MonoBehaviour {
 	public Texture2D PlayButtonRu;
 	public Texture2D PlayButtonEn;
 	
-	Texture2D PlayButton;
+	Texture2D currentPlayButton;
 	Rect playRect;
 	
 	void Awake ()
@@ -75,11 +75,11 @@ public class MainMenu : MonoBehaviour {
 		// Any system language other than Russian shows the English button.
 		if (Application.systemLanguage.Equals(SystemLanguage.Russian))
 		{
-			PlayButton = PlayButtonRu;
+			currentPlayButton = PlayButtonRu;
 		}
 		else
 		{
-			PlayButton = PlayButtonEn;
+			currentPlayButton = PlayButtonEn;
 		}
 	}
 	void Start () {
@@ -92,7 +92,7 @@ public class MainMenu : MonoBehaviour {
 		// Main buttons and options buttons share screen spots, so only one set is drawn per frame.
 		if(!isOptionsWidowActive)
 		{
-			if (GUI.Button(playRect, PlayButton, new GUIStyle())) {
+			if (GUI.Button(playRect, currentPlayButton, new GUIStyle())) {
 				//applicationPlayButtonPUsh
 				Application.LoadLevel(1);
 			}

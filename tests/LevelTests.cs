@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Each job played through the example's levels, as `dotnet run --project example` plays it.
+// Each part of the game played through the example's levels, as `dotnet run --project example` plays it.
 public class LevelTests {
 	const string Play = "click 300 700", Pause = "click 600 50", Menu = "click 240 480", Restart = "click 320 480", Resume = "click 400 480";
 	const string Options = "click 50 50", Music = Menu, Sound = Resume, Back = Pause;
